@@ -1,5 +1,8 @@
+using UnityEngine;
+
 /// <summary>
 /// Sound categories that SoundsProvider maps to clip lists.
+/// Names each sound the game can play, from crowd reactions to whistles, kicks and music.
 /// </summary>
 public enum Sound
 {
@@ -11,5 +14,5 @@ public enum Sound
     SUCCESS,
     FAIL,
     BALLKICK,
-     MUSIC
+    MUSIC
 }
