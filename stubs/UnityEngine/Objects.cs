@@ -49,7 +49,6 @@ namespace UnityEngine
             return new GameObject(name, false);
         }
 
-        public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
