@@ -20,7 +20,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Component
         {
-            return SceneRunner.Objects().Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
+            return SceneRunner.Components<T>().ToArray();
         }
     }
 

@@ -46,12 +46,15 @@ namespace UnityEngine
             objects.Add(gameObject);
         }
 
-        internal static IEnumerable<GameObject> Objects() => objects;
+        /// <summary>Components of active objects, in the order their objects were created.</summary>
+        internal static IEnumerable<T> Components<T>()
+        {
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>();
+        }
 
-        /// <summary>Enabled behaviours of active objects, in the order their objects were created.</summary>
         private static List<Behaviour> Behaviours()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Behaviour>().Where(b => b.enabled).ToList();
+            return Components<Behaviour>().Where(b => b.enabled).ToList();
         }
 
         internal static void Awake(IEnumerable<Behaviour> behaviours)
