@@ -225,6 +225,10 @@ public class StadiumCollider : MonoBehaviour
     }
     void HandleCountdown(float delta)
     {
+        foreach (Player player in players)
+        {
+            player.HandleCountdown();
+        }
         countdownTimer += delta;
         if (countdownTimer > COUNTDOWN_TIME)
             {
@@ -444,7 +448,13 @@ public class StadiumCollider : MonoBehaviour
                     return true;
                 }
             }
+            isKeyPressed = currentKeyPressed;
             return false;
+        }
+
+        public void HandleCountdown()
+        {
+            isKeyPressed = Input.GetKey(key);
         }
 
         public void ResetGoal()

@@ -53,12 +53,19 @@ public class JobsTests
             Play.Key(KeyCode.Space, false);
             Play.For(0.1f);
         }
+        Play.Key(KeyCode.Return, true);
         Play.Until(() => !Play.Stadium.goalAnim.enabled, 5);
         Play.For(0.1f);
-        Assert.Equal(new[] { 1000, 1030, 1000, 1000 }, Enumerable.Range(0, 4).Select(Play.Score));
+        Assert.Equal(new[] { 1010, 1030, 1000, 1000 }, Enumerable.Range(0, 4).Select(Play.Score));
         Assert.All(Play.Stadium.sectors, s => Assert.Equal(0, Program.Waving(s)));
-        Play.For(2.5f);
+        Play.Key(KeyCode.Space, true);
+        Play.For(3.1f);
         Assert.False(Play.Stadium.goalAnim.enabled);
+        Assert.False(Play.InSector(0) || Play.InSector(1));
+        Play.Key(KeyCode.Return, false);
+        Play.For(0.1f);
+        Play.Key(KeyCode.Return, true);
+        Play.Until(() => Play.InSector(0), 0.1f);
         Play.Until(() => Play.Stadium.goalAnim.enabled, 4);
     }
 
