@@ -59,6 +59,7 @@ public class Footballers : MonoBehaviour {
         if (newBallHolder == null)
         {
             Debug.Log("GOAL !!!");
+            ballHolder.hasBall = false;
             stadiumCollider.StartGoal();
         } else
         {
@@ -66,6 +67,7 @@ public class Footballers : MonoBehaviour {
         // pass.
         ballHolder.hasBall = false;
             ballHolder = newBallHolder;
+            ballHolder.hasBall = true;
 
 
             WaitForShoot();

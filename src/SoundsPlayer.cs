@@ -98,8 +98,8 @@ public class SoundsPlayer : MonoBehaviour
     /// </summary>
     public void PlaySuccess()
     {
-        success.clip = SoundsProvider.GetInstance().GetSound(Sound.SUCCESS);
-        arcadeSuccess.clip = SoundsProvider.GetInstance().GetSound(Sound.YEAH);
+        success.clip = SoundsProvider.GetInstance().GetSound(Sound.YEAH);
+        arcadeSuccess.clip = SoundsProvider.GetInstance().GetSound(Sound.SUCCESS);
         success.Play();
         arcadeSuccess.Play();
     }

@@ -150,16 +150,18 @@ public class StadiumCollider : MonoBehaviour
         transform.rotation = rot;
     }
 
-    void FixedUpdate()
+    void Update()
     {
-        // GetKeyDown inside FixedUpdate can miss presses because it is only true for one rendered
-        // frame.
+        // GetKeyDown is true for one rendered frame, so it is read here and not in FixedUpdate.
         if (Input.GetKeyDown(KeyCode.F5))
         {
             
             Application.LoadLevel("test2");
         }
+    }
 
+    void FixedUpdate()
+    {
         float delta = Time.fixedDeltaTime;
         if (state == State.PLAYING)
         {
