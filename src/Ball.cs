@@ -33,11 +33,9 @@ public class Ball : MonoBehaviour
     /// </summary>
     public void MoveTo(Vector3 target, MoveFinishedDelegate onMoveFinished)
     {
-        Vector3 speed = target - transform.position;
-        speed.Normalize();
-        speed *= SPEED;
-
-        velocity = speed;
+        velocity = target - transform.position;
+        velocity.Normalize();
+        velocity *= SPEED;
         isMoving = true;
         
         onFinished = onMoveFinished;

@@ -119,11 +119,9 @@ public class StadiumCollider : MonoBehaviour
 
     private void Seek(Vector3 target)
     {
-        Vector3 speed = target - transform.position;
-        speed.Normalize();
-        speed *= this.speed;
-
-        velocity = speed;
+        velocity = target - transform.position;
+        velocity.Normalize();
+        velocity *= speed;
 
     }
 
@@ -404,7 +402,7 @@ public class StadiumCollider : MonoBehaviour
             else
             {
                 // Pressing outside your sector is a penalty for as long as the key stays down.
-                if (!isKeyPressed && currentKeyPressed != false)
+                if (!isKeyPressed && currentKeyPressed)
                 {
                     StartFail(true);
                 }
