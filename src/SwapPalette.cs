@@ -32,7 +32,6 @@ public class SwapPalette : MonoBehaviour
     public void Awake()
     {
 
-        Texture2D tex2d = paletteSprite.texture;
         // The texture must be readable or GetPixel will fail.
         ThrowIfTextureSizeIsNotValid(paletteSprite.texture);
         ReadSpritePalette(paletteSprite.texture);
